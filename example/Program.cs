@@ -13,16 +13,11 @@ if (args.Length < 1 || !int.TryParse(args[0], out int days))
 }
 
 List<ThingDef> defs = DefDatabase<ThingDef>.AllDefsListForReading;
+ThingDef steel = new ThingDef { label = "steel", BaseMarketValue = 1.9f, stackLimit = 75 };
 defs.Add(new ThingDef { label = "wood", BaseMarketValue = 1.2f, stackLimit = 75 });
-defs.Add(new ThingDef { label = "steel", BaseMarketValue = 1.9f, stackLimit = 75 });
+defs.Add(steel);
+defs.Add(new ThingDef { label = "knife", BaseMarketValue = 5f, costStuffCount = 10, stuffs = { steel } });
 defs.Add(new ThingDef { label = "simple meal", BaseMarketValue = 15f, stackLimit = 10 });
-defs.Add(new ThingDef { label = "rifle", BaseMarketValue = 350f });
-defs.Add(new ThingDef { label = "armor vest", BaseMarketValue = 900f });
-// Each of these the mod leaves out.
-defs.Add(new ThingDef { label = "wall", BaseMarketValue = 10f, category = ThingCategory.Building });
-defs.Add(new ThingDef { label = "corpse", BaseMarketValue = 50f, IsCorpse = true });
-defs.Add(new ThingDef { label = "hidden", BaseMarketValue = 5f, drawerType = DrawerType.None });
-defs.Add(new ThingDef { label = "dust", BaseMarketValue = 0.1f, stackLimit = 75 });
 
 Map map = new Map { Size = new IntVec3(15, 1, 15) };
 Find.CurrentMap = map;
@@ -48,12 +43,11 @@ while (Find.TickManager.TicksGame < end)
     component.GameComponentTick();
     for (int i = shown; i < letters.Count; i++)
     {
-        int ticks = Find.TickManager.TicksGame;
-        Console.WriteLine("Day " + GenDate.DaysPassedAt(ticks) + ", " + GenDate.HourOfDay(ticks, map.Tile) + ":00: " + letters[i].label);
+        Console.WriteLine("Day " + GenDate.DaysPassedAt(Find.TickManager.TicksGame) + ", " + GenLocalDate.HourOfDay(map.Tile) + ":00: " + letters[i].label);
         Console.WriteLine(letters[i].text);
         foreach (Thing thing in map.things)
         {
-            Console.WriteLine("  " + thing.def.label + " x" + thing.stackCount + " at " + thing.Position);
+            Console.WriteLine("  " + thing.Stuff?.label + " " + thing.def.label + " x" + thing.stackCount + " at " + thing.Position);
         }
     }
 }

@@ -55,7 +55,7 @@ namespace DailyLoginRewards
                         tile = Find.CurrentMap.Tile;
                     }
 
-                    int hour = GenDate.HourOfDay(currentTick, tile);
+                    int hour = GenLocalDate.HourOfDay(tile);
 
                     // For example, on day 3 the check at hour 8 does nothing and the first check
                     // at hour 9 or later fires. The day is recorded even when
@@ -170,9 +170,11 @@ namespace DailyLoginRewards
             for (int i = 0; i < itemCount; i++)
             {
                 ThingDef selectedDef = rewardPool.RandomElement();
+                // A def made from a material gets a random one, and its value counts it.
+                ThingDef stuff = GenStuff.RandomStuffFor(selectedDef);
 
                 // 3. Enforce Value Balancing & Randomness
-                float baseValue = selectedDef.BaseMarketValue;
+                float baseValue = selectedDef.GetStatValueAbstract(StatDefOf.MarketValue, stuff);
                 // A def is drawn uniformly, so cheap and costly items are equally likely to be
                 // picked before this check.
                 if (baseValue > maxValuePerItem)
@@ -184,7 +186,7 @@ namespace DailyLoginRewards
                     // gives about a 29% chance.
                     if (Rand.Value <= probability)
                     {
-                        Thing t = ThingMaker.MakeThing(selectedDef);
+                        Thing t = ThingMaker.MakeThing(selectedDef, stuff);
                         t.stackCount = 1;
                         result.Add(t);
                     }
@@ -207,7 +209,7 @@ namespace DailyLoginRewards
                         stackTarget = stackLimit;
                     }
 
-                    Thing t = ThingMaker.MakeThing(selectedDef);
+                    Thing t = ThingMaker.MakeThing(selectedDef, stuff);
                     t.stackCount = stackTarget;
                     result.Add(t);
                 }

@@ -25,7 +25,6 @@ namespace Verse
         public int TicksGame;
     }
 
-    // The host's part sets the maps and reads the letters.
     public static class Find
     {
         public static TickManager TickManager = new TickManager();
@@ -59,7 +58,10 @@ namespace RimWorld
         public const int TicksPerHour = 2500;
 
         public static int DaysPassedAt(int ticks) => ticks / TicksPerDay;
+    }
 
-        public static int HourOfDay(int ticks, int tile) => ticks % TicksPerDay / TicksPerHour;
+    public static class GenLocalDate
+    {
+        public static int HourOfDay(int tile) => Verse.Find.TickManager.TicksGame % GenDate.TicksPerDay / GenDate.TicksPerHour;
     }
 }

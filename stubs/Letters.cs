@@ -1,23 +1,17 @@
 // Stand-in for the host game's API, not the game's code: letters and their targets.
 using System.Collections.Generic;
 using RimWorld.Planet;
+using Verse;
 
 namespace Verse
 {
     public struct TaggedString
     {
-        private readonly string text;
+        public string text;
 
-        public TaggedString(string text)
-        {
-            this.text = text;
-        }
-
-        public static implicit operator TaggedString(string text) => new TaggedString(text);
+        public static implicit operator TaggedString(string text) => new TaggedString { text = text };
 
         public static implicit operator string(TaggedString tagged) => tagged.text;
-
-        public override string ToString() => text;
     }
 
     public class LetterDef
@@ -26,13 +20,12 @@ namespace Verse
 
     public class Letter
     {
-        public TaggedString label;
-        public TaggedString text;
+        public string label;
+        public string text;
         public LetterDef def;
         public GlobalTargetInfo target;
     }
 
-    // Keeps each letter it receives, for the host's part to show.
     public class LetterStack
     {
         public List<Letter> letters = new List<Letter>();
@@ -48,8 +41,8 @@ namespace RimWorld
 {
     public static class LetterDefOf
     {
-        public static Verse.LetterDef PositiveEvent = new Verse.LetterDef();
-        public static Verse.LetterDef NegativeEvent = new Verse.LetterDef();
+        public static LetterDef PositiveEvent = new LetterDef();
+        public static LetterDef NegativeEvent = new LetterDef();
     }
 }
 
@@ -57,10 +50,10 @@ namespace RimWorld.Planet
 {
     public struct GlobalTargetInfo
     {
-        public Verse.IntVec3 Cell;
-        public Verse.Map Map;
+        public IntVec3 Cell;
+        public Map Map;
 
-        public GlobalTargetInfo(Verse.IntVec3 cell, Verse.Map map)
+        public GlobalTargetInfo(IntVec3 cell, Map map)
         {
             Cell = cell;
             Map = map;

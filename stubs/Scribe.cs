@@ -1,5 +1,4 @@
-// Stand-in for the host game's API, not the game's code: saves a game's values to an XML file
-// and loads them back from it.
+// Stand-in for the host game's API, not the game's code: saving values to an XML file and loading them.
 using System;
 using System.Globalization;
 using System.Xml.Linq;
@@ -11,7 +10,6 @@ namespace Verse
         public static bool saving;
         public static XElement node;
 
-        // Runs expose with every Look writing its value to the file.
         public static void Save(string path, Action expose)
         {
             saving = true;
@@ -20,7 +18,6 @@ namespace Verse
             node.Save(path);
         }
 
-        // Runs expose with every Look reading its value from the file.
         public static void Load(string path, Action expose)
         {
             saving = false;

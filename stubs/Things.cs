@@ -1,5 +1,6 @@
-// Stand-in for the host game's API, not the game's code: defs, things, maps and placing.
+// Stand-in for the host game's API, not the game's code: defs, materials, things, maps and placing.
 using System.Collections.Generic;
+using Verse;
 
 namespace Verse
 {
@@ -28,9 +29,11 @@ namespace Verse
         public int stackLimit = 1;
         public float BaseMarketValue { get; set; }
         public bool IsCorpse { get; set; }
+        public int costStuffCount;
+        // Materials it can be made from.
+        public List<ThingDef> stuffs = new List<ThingDef>();
     }
 
-    // The host's part fills the database.
     public static class DefDatabase<T>
     {
         public static List<T> AllDefsListForReading = new List<T>();
@@ -39,13 +42,14 @@ namespace Verse
     public class Thing
     {
         public ThingDef def;
+        public ThingDef Stuff;
         public int stackCount = 1;
         public IntVec3 Position;
     }
 
     public static class ThingMaker
     {
-        public static Thing MakeThing(ThingDef def) => new Thing { def = def };
+        public static Thing MakeThing(ThingDef def, ThingDef stuff) => new Thing { def = def, Stuff = stuff };
     }
 
     public struct IntVec3
@@ -75,7 +79,7 @@ namespace Verse
 
     public static class GenPlace
     {
-        // Puts the thing on the free in-bounds cell nearest to the given cell.
+        // Takes the free cell nearest to the given one.
         public static bool TryPlaceThing(Thing thing, IntVec3 cell, Map map, ThingPlaceMode mode)
         {
             int best = int.MaxValue;
@@ -99,5 +103,29 @@ namespace Verse
             map.things.Add(thing);
             return true;
         }
+    }
+}
+
+
+namespace RimWorld
+{
+    public class StatDef
+    {
+    }
+
+    public static class StatDefOf
+    {
+        public static StatDef MarketValue = new StatDef();
+    }
+
+    public static class StatExtension
+    {
+        // Market value, with that of the material.
+        public static float GetStatValueAbstract(this ThingDef def, StatDef stat, ThingDef stuff) => def.BaseMarketValue + (stuff == null ? 0f : def.costStuffCount * stuff.BaseMarketValue);
+    }
+
+    public static class GenStuff
+    {
+        public static ThingDef RandomStuffFor(ThingDef def) => def.stuffs.Count == 0 ? null : def.stuffs.RandomElement();
     }
 }

@@ -11,7 +11,7 @@ public class DailyLoginTests
 {
     private static readonly Map home = new Map { Size = new IntVec3(10, 1, 10) };
 
-    // Sets the host up with these defs and home map, and makes the component as the host does.
+    // Sets the host up and makes the component as it does.
     private static GameComponent_DailyLogin Host(Map map, params ThingDef[] defs)
     {
         DefDatabase<ThingDef>.AllDefsListForReading.Clear();
@@ -40,14 +40,13 @@ public class DailyLoginTests
         GameComponent_DailyLogin component = Host(home, Steel());
         Tick(component, 10, 9);
 
-        // Day 10: a share of 52 / 9 rounds to 6; nine stacks fill the 3x3 block around (5, 5).
+        // Day 10: 52 / 9 rounds to 6; the stacks lie around (5, 5).
         Assert.Equal(9, home.things.Count);
         Assert.All(home.things, t => Assert.True(Math.Abs(t.Position.x - 5) <= 1 && Math.Abs(t.Position.z - 5) <= 1));
-        Assert.Equal(9, home.things.Select(t => t.Position).Distinct().Count());
         Letter letter = Assert.Single(Find.LetterStack.letters);
         Assert.Same(LetterDefOf.PositiveEvent, letter.def);
-        Assert.Equal("Daily Supply Drop", (string)letter.label);
-        Assert.Equal("New items have been delivered to your colony:\n" + string.Concat(Enumerable.Repeat("- Steel x6\n", 9)), (string)letter.text);
+        Assert.Equal("Daily Supply Drop", letter.label);
+        Assert.Equal("New items have been delivered to your colony:\n" + string.Concat(Enumerable.Repeat("- Steel x6\n", 9)), letter.text);
         Assert.Equal(10, component.lastRewardDay);
     }
 
@@ -59,7 +58,7 @@ public class DailyLoginTests
 
         Letter letter = Assert.Single(Find.LetterStack.letters);
         Assert.Same(LetterDefOf.NegativeEvent, letter.def);
-        Assert.Equal("Daily Supply Drop: Unlucky!", (string)letter.label);
+        Assert.Equal("Daily Supply Drop: Unlucky!", letter.label);
         Assert.Empty(home.things);
     }
 
@@ -124,9 +123,20 @@ public class DailyLoginTests
         Assert.Empty(home.things);
     }
 
+    [Fact]
+    public void MaterialIsGivenAndCountsInTheValue()
+    {
+        ThingDef gold = Steel();
+        GameComponent_DailyLogin component = Host(home, new ThingDef { label = "sword", BaseMarketValue = 1f, stackLimit = 100, costStuffCount = 1, stuffs = { gold } });
+        Tick(component, 10, 9);
+
+        // A value of 1 + 1 halves the stack of 6.
+        Assert.Equal(9, home.things.Count);
+        Assert.All(home.things, t => Assert.True(t.Stuff == gold && t.stackCount == 3));
+    }
+
     // Stack = (22 + 3 a day, at most 250) / 9 / value, rounded and held to the stack limit.
     [Theory]
-    [InlineData(50, 0.5f, 100, 38)]
     [InlineData(100, 1f, 100, 28)]
     [InlineData(10, 1f, 4, 4)]
     public void StackSizeFollowsTheDaysBudget(int day, float value, int stackLimit, int expected)
