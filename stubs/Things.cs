@@ -106,7 +106,6 @@ namespace Verse
     }
 }
 
-
 namespace RimWorld
 {
     public class StatDef

@@ -137,11 +137,11 @@ public class DailyLoginTests
 
     // Stack = (22 + 3 a day, at most 250) / 9 / value, rounded and held to the stack limit.
     [Theory]
-    [InlineData(100, 1f, 100, 28)]
-    [InlineData(10, 1f, 4, 4)]
-    public void StackSizeFollowsTheDaysBudget(int day, float value, int stackLimit, int expected)
+    [InlineData(100, 100, 28)]
+    [InlineData(10, 4, 4)]
+    public void StackSizeFollowsTheDaysBudget(int day, int stackLimit, int expected)
     {
-        GameComponent_DailyLogin component = Host(home, Steel(value, stackLimit));
+        GameComponent_DailyLogin component = Host(home, Steel(stackLimit: stackLimit));
         Tick(component, day, 9);
 
         Assert.Equal(9, home.things.Count);
