@@ -22,7 +22,7 @@ namespace DailyLoginRewards
         /// </summary>
         public int lastRewardDay = 1;
 
-        public GameComponent_DailyLogin(Game game) : base()
+        public GameComponent_DailyLogin(Game game)
         {
         }
 
